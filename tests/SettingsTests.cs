@@ -38,4 +38,15 @@ public class SettingsTests : GameTest
 		Assert.DoesNotContain("[Play Games] leaderboards", output);
 		Assert.Contains("[Play Games] leaderboards", Play("tap Leaderboard"));
 	}
+
+	[Fact]
+	public void TheStoredAutoRecordChoiceIsRestoredWithItsPanelHidden()
+	{
+		Play("wait 6");
+		DataLoader.Instance.SetBool("AutoRecord", true);
+		Restart();
+
+		Assert.DoesNotContain("AutoRecord", Play("wait 6", "screen"));
+		Assert.True(DataLoader.Instance.GetBool("AutoRecord", false));
+	}
 }
