@@ -70,12 +70,20 @@ public static class Example
 
 	private static bool Visible(Transform t)
 	{
-		return t == null || (t.gameObject.activeSelf && t.localScale.x != 0 && Visible(t.parent));
+		return t == null || (Shows(t) && Visible(t.parent));
+	}
+
+	/// <summary>
+	/// The object itself is active and not scaled to nothing; its parents are not asked.
+	/// </summary>
+	private static bool Shows(Transform t)
+	{
+		return t.gameObject.activeSelf && t.localScale.x != 0;
 	}
 
 	private static void Print(Transform t, int depth)
 	{
-		if (!t.gameObject.activeSelf || t.localScale.x == 0)
+		if (!Shows(t))
 			return;
 
 		List<string> parts = new List<string>();
@@ -97,12 +105,15 @@ public static class Example
 			parts.Add(toggle.isOn ? "on" : "off");
 		if (((RectTransform)t).sizeDelta.y != 0)
 			parts.Add("height " + Number(((RectTransform)t).sizeDelta.y, "0"));
-		if (Number(t.localPosition.x, "0") != "0")
-			parts.Add("x " + Number(t.localPosition.x, "0"));
-		if (Number(t.localScale.x, "0.00") != "1.00")
-			parts.Add("scale " + Number(t.localScale.x, "0.00"));
-		if (Number(t.localEulerAngles.z % 360, "0") != "0")
-			parts.Add("turned " + Number(t.localEulerAngles.z % 360, "0") + "°");
+		string x = Number(t.localPosition.x, "0");
+		string scale = Number(t.localScale.x, "0.00");
+		string turned = Number(t.localEulerAngles.z % 360, "0");
+		if (x != "0")
+			parts.Add("x " + x);
+		if (scale != "1.00")
+			parts.Add("scale " + scale);
+		if (turned != "0")
+			parts.Add("turned " + turned + "°");
 		if (parts.Count > 0 || t.GetComponent<Button>() != null)
 			Console.WriteLine(new string(' ', depth * 2) + t.name + " " + string.Join(", ", parts));
 
