@@ -141,6 +141,7 @@ public class SocialPlatform : MonoBehaviour
         ad.progress = progress;
         ad.synced = false;
 
+        m_achievementPendingList.RemoveAll(achi => achi.id.Equals(id));
         m_achievementPendingList.Add(ad);
         
         ReportProgress(platformId, progress);
@@ -223,12 +224,20 @@ public class SocialPlatform : MonoBehaviour
     
     protected void OnAchievementReportCompleted(bool success)
     {
+        if (m_achievementPendingList.Count == 0)
+            return;
+
         AchievementDataHolder ad = m_achievementPendingList[m_achievementPendingList.Count-1];
         if (ad == null)
             return;
 
-        m_achievementData.Find(achi => achi.id.Equals(ad.id)).synced = true;
-        m_achievementPendingList.RemoveAt(m_achievementPendingList.Count-1);
+        if (success)
+        {
+            AchievementDataHolder data = m_achievementData.Find(achi => achi.id.Equals(ad.id));
+            if (data != null)
+                data.synced = true;
+            m_achievementPendingList.RemoveAt(m_achievementPendingList.Count-1);
+        }
 
         Debug.Log("SocialPlatform::OnAchievementReportCompleted(" + ad.id + ", " + ad.progress + ", " + success + ")");
         
@@ -351,6 +360,7 @@ public class SocialPlatform : MonoBehaviour
         catch
         {
             Debug.Log("Achievement data saving failed!");
+            return;
         }
         
         try

@@ -424,5 +424,9 @@ public class UIGame : SingletonBehavior<UIGame>
 			timer += Time.unscaledDeltaTime;
 			yield return new WaitForEndOfFrame();
 		}
+
+		_bestScoreDescriptionText.color = textStartColor;
+		_bestScoreText.color            = textStartColor;
+		_rateButton.image.color         = rateButtonStartColor;
 	}
 }

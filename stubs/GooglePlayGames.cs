@@ -1,6 +1,7 @@
 // Stand-in for Google Play Games sign-in (GooglePlayGames), a sign-in service that is not rebuilt
 // here: a local user who signs in at once, and scores and achievement progress kept in memory,
-// each report answered through its callback. Its views print what it holds.
+// each report answered through its callback. Its views print what it holds. Only a test's own
+// call sets Offline, and then achievement reports answer that they failed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +22,8 @@ namespace GooglePlayGames
 		private readonly Dictionary<string, long> _scores = new Dictionary<string, long>();
 
 		public static PlayGamesPlatform Instance { get; private set; }
+
+		public static bool Offline;
 
 		/// <summary>
 		/// Makes a new platform Social's active one.
@@ -76,6 +79,11 @@ namespace GooglePlayGames
 
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
+			if (Offline)
+			{
+				callback(false);
+				return;
+			}
 			_achievements[achievementID] = new Achievement { id = achievementID, percentCompleted = progress };
 			Console.WriteLine("[Play Games] achievement " + achievementID + " at " + progress + "%");
 			callback(true);

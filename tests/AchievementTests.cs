@@ -40,6 +40,20 @@ public class AchievementTests : GameTest
 	}
 
 	[Fact]
+	public void AFailedAchievementReportIsSentAgainAfterTheNextSignIn()
+	{
+		GooglePlayGames.PlayGamesPlatform.Offline = true;
+		StartRound("PlayInsane");
+		Play(Cubes(10));
+		Play("miss", "wait 2");
+		Assert.Contains("id = \"ROOKIE\" progress = \"100\" synced = \"False\"", Encryptor.Decrypt(File.ReadAllText(AchievementFile)));
+
+		GooglePlayGames.PlayGamesPlatform.Offline = false;
+		Restart();
+		Assert.Contains("[Play Games] achievement achievement_rookie at 100%", Play("wait 6"));
+	}
+
+	[Fact]
 	public void ACorruptAchievementFileFallsBackToItsBackup()
 	{
 		UnlockSignedOut();

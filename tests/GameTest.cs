@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts the game anew, through the example's scenes, with a data folder of its own
-/// and the billing stand-in answering unpaid.
+/// the billing stand-in answering unpaid and Play Games online.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
 	{
 		BillingClient.PaysPurchases = false;
 		BillingClient.OwnedProducts.Clear();
+		GooglePlayGames.PlayGamesPlatform.Offline = false;
 		Restart();
 	}
 
