@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts the game anew, through the example's scenes, with a data folder of its own
-/// the billing stand-in answering unpaid and Play Games online.
+/// Each test starts the game anew, through the example's scenes,
+/// with a data folder of its own, the billing stand-in answering unpaid and Play Games online.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
