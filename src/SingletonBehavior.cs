@@ -6,19 +6,19 @@ public class SingletonBehavior<T> : MonoBehaviour where T : MonoBehaviour
 
     public static T Instance
     {
-        get { return SingletonBehavior<T>._instance; }
+        get { return _instance; }
     }
 
     protected virtual void Awake()
     {
         // The first instance wins; later copies destroy their whole GameObject, not only this
         // component.
-        if (SingletonBehavior<T>._instance != null)
+        if (_instance != null)
         {
-            Object.Destroy(this.gameObject);
+            Destroy(gameObject);
             return;
         }
 
-        SingletonBehavior<T>._instance = GetComponent<T>();
+        _instance = GetComponent<T>();
     }
 }
