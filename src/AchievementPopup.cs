@@ -13,8 +13,8 @@ public class AchievementPopup : MonoBehaviour
 
 	public void Show(int difficultyLevel)
 	{
-		_icon.sprite = SingletonBehavior<GameManager>.Instance.Configurator.GetAchievementIcon(difficultyLevel);
-		_text.text = SingletonBehavior<GameManager>.Instance.Configurator.GetAchievementName(difficultyLevel) + _kAchievementBaseText;
+		_icon.sprite = GameManager.Instance.Configurator.GetAchievementIcon(difficultyLevel);
+		_text.text = GameManager.Instance.Configurator.GetAchievementName(difficultyLevel) + _kAchievementBaseText;
 		
 		transform.localScale = Vector3.zero;
 		gameObject.SetActive(true);

@@ -157,8 +157,8 @@ public class IAPManager : SingletonBehavior<IAPManager> {
 		case ItemType.RemoveAds:
 			
 			// Ads are no longer available
-			SingletonBehavior<DataLoader>.Instance.SetBool("AdsEnabled", false);
-			SingletonBehavior<AdManager>.Instance.AdsEnabled = false;
+			DataLoader.Instance.SetBool("AdsEnabled", false);
+			AdManager.Instance.AdsEnabled = false;
 			
 			break;
 			
@@ -175,7 +175,7 @@ public class IAPManager : SingletonBehavior<IAPManager> {
 			UIGame.Instance.ShowPleaseWait(false);
 		
 		// Report transaction to Game Analytics
-		GameAnalytics.NewBusinessEvent("USD", 199, _currentPurchaseItemType.ToString(), _purchasableItems.Find(item => item.type == _currentPurchaseItemType).id, SingletonBehavior<LoaderManager>.Instance.FirstBoot ? "MainMenu" : "GameOver");
+		GameAnalytics.NewBusinessEvent("USD", 199, _currentPurchaseItemType.ToString(), _purchasableItems.Find(item => item.type == _currentPurchaseItemType).id, LoaderManager.Instance.FirstBoot ? "MainMenu" : "GameOver");
 
 	}
 

@@ -8,6 +8,6 @@ public class UIButtonPlaySFX : MonoBehaviour {
     }
 
     private void ButtonClicked() {
-        SingletonBehavior<AudioManager>.Instance.PlayButtonSFX();
+        AudioManager.Instance.PlayButtonSFX();
     }
 }

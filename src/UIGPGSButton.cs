@@ -23,14 +23,14 @@ public class UIGPGSButton : MonoBehaviour
 			SocialPlatform.Instance.Logout();
 			_onPanel.SetActive(false);
 			_offPanel.SetActive(true);
-			SingletonBehavior<DataLoader>.Instance.SetBool("GPGSEnabled",false);
+			DataLoader.Instance.SetBool("GPGSEnabled",false);
 		}
 		else
 		{
 			SocialPlatform.Instance.Authenticate();
 			_onPanel.SetActive(true);
 			_offPanel.SetActive(false);
-			SingletonBehavior<DataLoader>.Instance.SetBool("GPGSEnabled",true);
+			DataLoader.Instance.SetBool("GPGSEnabled",true);
 		}
 	}
 }
