@@ -346,14 +346,14 @@ public class SocialPlatform : MonoBehaviour
         {
             using (StreamWriter sw = new StreamWriter(DataLoader.DataPath + "/AchievementData.xml"))
             {
-                string x = "<achievements>\n";
+                string xml = "<achievements>\n";
 
                 foreach (AchievementDataHolder ad in m_achievementData)
-                    x += "\t<achievement id = \"" + ad.id + "\" progress = \"" + ad.progress.ToString() + "\" synced = \"" + ad.synced.ToString() + "\"></achievement>\n";
+                    xml += "\t<achievement id = \"" + ad.id + "\" progress = \"" + ad.progress.ToString() + "\" synced = \"" + ad.synced.ToString() + "\"></achievement>\n";
                 
-                x += "</achievements>";
+                xml += "</achievements>";
 
-				sw.WriteLine(Encryptor.Encrypt(x));
+				sw.WriteLine(Encryptor.Encrypt(xml));
                 Debug.Log("Achievement data saved successfully!");
             }
         }
@@ -392,12 +392,12 @@ public class SocialPlatform : MonoBehaviour
                     xmlData.LoadXml(data);
                     XmlNodeList achievementNodes = xmlData.SelectSingleNode("/achievements").ChildNodes;
 
-                    foreach (XmlNode achievemenNode in achievementNodes)
+                    foreach (XmlNode achievementNode in achievementNodes)
                     {
                         AchievementDataHolder ad = new AchievementDataHolder();
-                        ad.id       = achievemenNode.Attributes["id"].InnerText;
-                        ad.progress = float.Parse(achievemenNode.Attributes["progress"].InnerText);
-                        ad.synced   = bool.Parse(achievemenNode.Attributes["synced"].InnerText);
+                        ad.id       = achievementNode.Attributes["id"].InnerText;
+                        ad.progress = float.Parse(achievementNode.Attributes["progress"].InnerText);
+                        ad.synced   = bool.Parse(achievementNode.Attributes["synced"].InnerText);
 
                         m_achievementData.Add(ad);
                         Debug.Log("Loading achievement: " + ad.id + ", " + ad.progress + ",  " + ad.synced);
