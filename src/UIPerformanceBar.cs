@@ -69,7 +69,7 @@ public class UIPerformanceBar : MonoBehaviour
 			float threshold = _dotsThresholds[i];
 			// Each dot fills when the bar passes its threshold; threshold 0.5 gives a delay of 1.5
 			// s.
-			float dotAnimationDelay = (i == GameManager.Instance.CurrentLevel)? animationDelay + (threshold * _kTotalFillBarAnimationTime) : animationDelay + (threshold * _kTotalFillBarAnimationTime);
+			float dotAnimationDelay = animationDelay + (threshold * _kTotalFillBarAnimationTime);
 			_dotsList[i].FillDot(i, dotAnimationDelay);
 
 		}
