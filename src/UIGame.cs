@@ -87,10 +87,9 @@ public class UIGame : SingletonBehavior<UIGame>
 		_removeAdsButton.SetActive(DataLoader.Instance.GetBool("AdsEnabled", true));
 		_autorecordPanel.SetActive(ReplayManager.Instance.IsSupported);
 
-		bool autoRecordValue = DataLoader.Instance.GetBool("AutoRecord", false);
 		// Goes through ToggleAutoRecord so the toggle and dot match the stored value; this also
 		// writes the same value back.
-		ToggleAutoRecord(autoRecordValue);
+		ToggleAutoRecord(DataLoader.Instance.GetBool("AutoRecord", false));
 	}
 
     public void ShowGameUI()
